@@ -1,0 +1,36 @@
+using UnityEngine;
+using System.Collections;
+
+public class Cheese : MonoBehaviour {
+
+	private PlayerActions pA;
+	private float tmp;
+
+	void Start () {
+		pA = FindObjectOfType<PlayerActions>();
+	}
+
+	void OnTriggerEnter2D (Collider2D other){
+		if(other.gameObject.CompareTag("Player")){
+			pA.GetComponentInChildren<Camera>().fieldOfView = Random.Range(2.2f, 4.6f);
+			tmp = 3.0f;
+			pA.rigid.velocity = new Vector2(0,0);
+			other.gameObject.GetComponent<PlayerActions>().enabled = false;
+			StartCoroutine(CrowdCon());
+			
+		}
+	}
+
+	IEnumerator CrowdCon(){
+		yield return new WaitForSeconds(2);
+		GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerActions>().enabled = true;
+		Destroy(this.gameObject);
+	}
+	
+	void Update () {
+		if(tmp > 0){
+			tmp -= Time.deltaTime;
+			pA.GetComponentInChildren<Camera>().fieldOfView = Random.Range(2.2f, 6.6f);
+		}
+	}
+}
