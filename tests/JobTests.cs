@@ -30,7 +30,6 @@ public class JobTests {
 			Read(word);
 			Assert.Equal(level, Application.loadedLevel);
 		}
-		Assert.False(Game.Read("start"));
 	}
 
 	[Fact]

@@ -11,6 +11,7 @@ namespace UnityEngine {
 		public float gravityScale = 1;
 		bool kinematic;
 
+		// A body made kinematic stops where it is.
 		public bool isKinematic {
 			get { return kinematic; }
 			set {
