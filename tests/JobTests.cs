@@ -10,7 +10,7 @@ public class JobTests {
 		Game.Play(2);
 		Application.LoadLevel(level);
 		Game.Play(1);
-		return Object.FindObjectOfType<PlayerActions>();
+		return Find<PlayerActions>();
 	}
 
 	static T Find<T>() { return Object.FindObjectOfType<T>(); }
