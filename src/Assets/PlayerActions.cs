@@ -77,7 +77,7 @@ public class PlayerActions : MonoBehaviour {
 	}
 
 	void PlayerMovement(){
-		ray = ray = Physics2D.Linecast(center.position, end.position);
+		ray = Physics2D.Linecast(center.position, end.position);
 		Debug.DrawLine(center.position, end.position, Color.red);
 		if(ray.collider != null){ // groundcheck
 			if(ray.collider.gameObject.CompareTag("ground")){
