@@ -158,8 +158,8 @@ public class PlayerActions : MonoBehaviour {
 			}
 		}
 
-	void OnCollisionEnter2D(Collision2D othrCldrObj){
-		if(othrCldrObj.gameObject.CompareTag("enemy")){
+	void OnCollisionEnter2D(Collision2D other){
+		if(other.gameObject.CompareTag("enemy")){
 			flickerTimer = 1;
 			activateFlicker = true;
 			health -= 1;

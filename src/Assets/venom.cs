@@ -7,8 +7,8 @@ public class venom : MonoBehaviour{
 		pA = FindObjectOfType<PlayerActions>();
 	}
 
-	void OnTriggerEnter2D(Collider2D othrCldrObj){
-		if(othrCldrObj.gameObject.CompareTag("Player")){
+	void OnTriggerEnter2D(Collider2D other){
+		if(other.gameObject.CompareTag("Player")){
 			pA.health -= (pA.health)*.0259f;
 			Destroy(this.gameObject);
 		}
