@@ -9,7 +9,7 @@ public class venom : MonoBehaviour{
 
 	void OnTriggerEnter2D(Collider2D other){
 		if(other.gameObject.CompareTag("Player")){
-			pA.health -= (pA.health)*.0259f;
+			pA.health -= pA.health * .0259f;
 			Destroy(this.gameObject);
 		}
 	}
