@@ -4,7 +4,7 @@ using System.Collections;
 public class Cheese : MonoBehaviour {
 
 	private PlayerActions pA;
-	private float tmp;
+	private float wobbleTimer;
 
 	void Start () {
 		pA = FindObjectOfType<PlayerActions>();
@@ -13,7 +13,7 @@ public class Cheese : MonoBehaviour {
 	void OnTriggerEnter2D (Collider2D other){
 		if(other.gameObject.CompareTag("Player")){
 			pA.GetComponentInChildren<Camera>().fieldOfView = Random.Range(2.2f, 4.6f);
-			tmp = 3.0f;
+			wobbleTimer = 3.0f;
 			pA.rigid.velocity = new Vector2(0,0);
 			other.gameObject.GetComponent<PlayerActions>().enabled = false;
 			StartCoroutine(CrowdCon());
@@ -28,8 +28,8 @@ public class Cheese : MonoBehaviour {
 	}
 	
 	void Update () {
-		if(tmp > 0){
-			tmp -= Time.deltaTime;
+		if(wobbleTimer > 0){
+			wobbleTimer -= Time.deltaTime;
 			pA.GetComponentInChildren<Camera>().fieldOfView = Random.Range(2.2f, 6.6f);
 		}
 	}
