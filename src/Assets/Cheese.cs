@@ -14,7 +14,7 @@ public class Cheese : MonoBehaviour {
 		if(other.gameObject.CompareTag("Player")){
 			pA.GetComponentInChildren<Camera>().fieldOfView = Random.Range(2.2f, 4.6f);
 			wobbleTimer = 3.0f;
-			pA.rigid.velocity = new Vector2(0,0);
+			pA.rigid.velocity = Vector2.zero;
 			other.gameObject.GetComponent<PlayerActions>().enabled = false;
 			StartCoroutine(CrowdCon());
 			
