@@ -6,7 +6,6 @@ public class EnemyAi : MonoBehaviour
 	private Vector3 rayStart;
 	private Vector3 rayEnd;
 	private Vector3 enemyDirection;
-	private Vector3 tmp;
 
 	public GameObject enemy;
 	public float directionTimer;

@@ -6,7 +6,6 @@ public class Snake : MonoBehaviour
 	private Vector3 rayStart;
 	private Vector3 rayEnd;
 	private Vector3 enemyDirection;
-	private Vector3 tmp;
 
 	public GameObject enemy;
 	public float directionTimer;
