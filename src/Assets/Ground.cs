@@ -13,7 +13,7 @@ public class Ground : MonoBehaviour
 
 	void OnTriggerEnter2D (Collider2D other){
 		if(other.gameObject.CompareTag("Player")){
-			StartCoroutine(Wait3());
+			StartCoroutine(WaitBriefly());
 			if(other.gameObject.transform.position.y < gameObject.transform.position.y){
 				coll.isTrigger = true;
 			}
@@ -40,7 +40,7 @@ public class Ground : MonoBehaviour
 			isTouching = false;
 			if(!coll.isTrigger){
 				if(other.collider.gameObject.transform.position.y < gameObject.transform.position.y){
-					StartCoroutine(Wait2());
+					StartCoroutine(OpenUnlessTouched());
 				}
 				else{
 					coll.isTrigger = false;
@@ -62,7 +62,7 @@ public class Ground : MonoBehaviour
 		yield return new WaitForSeconds(4.4f);
 	}
 
-	IEnumerator Wait2(){
+	IEnumerator OpenUnlessTouched(){
 		yield return new WaitForSeconds(3f);
 		if(!isTouching){
 			coll.isTrigger = true;
@@ -72,7 +72,7 @@ public class Ground : MonoBehaviour
 		}
 	}
 
-	IEnumerator Wait3(){
+	IEnumerator WaitBriefly(){
 		yield return new WaitForSeconds(0.4f);
 	}
 }
