@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-public class JobTests {
+public class PlayTests {
 	// Leaves the last game through the menu (which removes the mouse), then lays out the level anew.
 	static PlayerActions Open(int level) {
 		Application.LoadLevel(0);
@@ -179,7 +179,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void SnakeTurnsEveryPointTwoSecondsAndSpitsAtTheMouseInSight() {
+	public void SnakeTurnsEveryOnePointTwoSecondsAndSpitsAtTheMouseInSight() {
 		PlayerActions pA = Open(3);
 		Snake snake = Find<Snake>();
 		Read("1");
